@@ -8,7 +8,7 @@ namespace Vcard.Tests
     /// </summary>
     static class Row
     {
-        public const int Company = 7, Email1 = 8, HomeWebsite = 18, Note = 29, BDay = 31, Anniversary = 32;
+        public const int Note = 29, BDay = 31, Anniversary = 32;
 
         public static string[] Full()
         {
