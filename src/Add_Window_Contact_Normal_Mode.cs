@@ -183,7 +183,7 @@ namespace Vcard
             builder.AppendLine();
 
             // formatted name
-            builder.Append("<c:FormattedName>" + _firstName + _middleName + _lastName + "</c:FormattedName>\n");
+            builder.Append("<c:FormattedName>" + string.Join(" ", new[] { _firstName, _middleName, _lastName }.Where(part => part.Length > 0)) + "</c:FormattedName>\n");
             builder.AppendLine();
             // personnel title
             if (_personal_title.Length > 0)
@@ -593,7 +593,7 @@ namespace Vcard
                 {
                     builder.Append("<c:PhotoCollection>");
                     builder.Append("<c:Photo c:ElementID=\"" + Get_GUID() + "\" c:Version=\"1\" c:ModificationDate=\"" + Get_Creation_Date() + "\">");
-                    builder.Append("<c:Url>" + _Image_path + "</c:Url>");
+                    builder.Append("<c:Url>" + Replace_XML_String(_Image_path) + "</c:Url>");
                     builder.Append("<c:LabelCollection>");
                     builder.Append("<c:Label>UserTile</c:Label>");
                     builder.Append("</c:LabelCollection>");
@@ -638,7 +638,7 @@ namespace Vcard
         {
             if (_gender.Equals("Male", StringComparison.OrdinalIgnoreCase) || _gender.Equals("M", StringComparison.OrdinalIgnoreCase) || _gender.Equals("Boy", StringComparison.OrdinalIgnoreCase) || _gender.Equals("Man", StringComparison.OrdinalIgnoreCase) || _gender.Equals("Gentleman", StringComparison.OrdinalIgnoreCase))
                 return "Male";
-            else if (_gender.Equals("Female", StringComparison.OrdinalIgnoreCase) || _gender.Equals("F", StringComparison.OrdinalIgnoreCase) || _gender.Equals("Girl", StringComparison.OrdinalIgnoreCase) || _gender.Equals("Woman", StringComparison.OrdinalIgnoreCase) || _gender.Equals("Ladis", StringComparison.OrdinalIgnoreCase))
+            else if (_gender.Equals("Female", StringComparison.OrdinalIgnoreCase) || _gender.Equals("F", StringComparison.OrdinalIgnoreCase) || _gender.Equals("Girl", StringComparison.OrdinalIgnoreCase) || _gender.Equals("Woman", StringComparison.OrdinalIgnoreCase) || _gender.Equals("Lady", StringComparison.OrdinalIgnoreCase))
                 return "Female";
             else
                 return "Unspecified";
@@ -714,12 +714,14 @@ namespace Vcard
                     ch = textIn[i];
                     // A C# char is 16-bit, so the last range can never match, and surrogate halves
                     // fall outside the other ranges. Characters beyond the basic plane, such as
-                    // emoji, are therefore removed.
+                    // emoji, are kept by the surrogate pair test below; a lone half is removed.
                     if ((ch == 0x9) || (ch == 0xA) || (ch == 0xD)
                         || ((ch >= 0x20) && (ch <= 0xD7FF))
                         || ((ch >= 0xE000) && (ch <= 0xFFFD))
                         || ((ch >= 0x10000) && (ch <= 0x10FFFF)))
                         textOut.Append(ch);
+                    else if (char.IsSurrogatePair(textIn, i))
+                        textOut.Append(textIn, i++, 2);
                 }
 
                 return textOut.ToString();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using Microsoft.Communications.Contacts;
 using System.Drawing;
@@ -94,9 +95,9 @@ namespace Vcard
 
 
                 Contact c = new Contact(ContactTypes.Contact);
-                // The first argument joins first, middle and last name with no separator. The
-                // single-space arguments fill parts that have no column.
-                c.Names["Personal"] = new Name(_firstName + _middleName + _lastName, " ", " ", _personal_title, _firstName, _middleName, _lastName, " ", " ", _nickname);
+                // The first argument joins the non-empty first, middle and last name with spaces.
+                // The single-space arguments fill parts that have no column.
+                c.Names["Personal"] = new Name(string.Join(" ", new[] { _firstName, _middleName, _lastName }.Where(part => part.Length > 0)), " ", " ", _personal_title, _firstName, _middleName, _lastName, " ", " ", _nickname);
                 c.Positions["Business"] = new Position(" ", " ", _compnyname, _department, _work_office, _title, " ");
 
                 // Unlike the other fields, e-mails are tested without Trim. A cell holding only
@@ -205,7 +206,7 @@ namespace Vcard
                     {
                         c.Gender = Gender.Male;
                     }
-                    else if (_gender.Equals("Female", StringComparison.OrdinalIgnoreCase) || _gender.Equals("F", StringComparison.OrdinalIgnoreCase) || _gender.Equals("Girl",StringComparison.OrdinalIgnoreCase) || _gender.Equals("Woman",StringComparison.OrdinalIgnoreCase) || _gender.Equals("Ladis",StringComparison.OrdinalIgnoreCase))
+                    else if (_gender.Equals("Female", StringComparison.OrdinalIgnoreCase) || _gender.Equals("F", StringComparison.OrdinalIgnoreCase) || _gender.Equals("Girl",StringComparison.OrdinalIgnoreCase) || _gender.Equals("Woman",StringComparison.OrdinalIgnoreCase) || _gender.Equals("Lady",StringComparison.OrdinalIgnoreCase))
                     {
                         c.Gender = Gender.Female;
                     }
@@ -280,9 +281,9 @@ namespace Vcard
                     {
                         try
                         {
-                            // The path is passed as a relative Uri. A string the constructor
-                            // rejects leaves the contact without a photo.
-                            c.Photos["UserTile"] = new Photo(new Uri(_Image_path, UriKind.Relative));
+                            // The path is passed as a relative or absolute Uri. A string the
+                            // constructor rejects leaves the contact without a photo.
+                            c.Photos["UserTile"] = new Photo(new Uri(_Image_path, UriKind.RelativeOrAbsolute));
                         }
                         catch
                         {
@@ -294,10 +295,12 @@ namespace Vcard
                         {
                             // Scales the picture to exactly 100 by 100 pixels, ignoring its aspect
                             // ratio, before storing it as the user tile.
-                            Bitmap resizebmp = new Bitmap(Image.FromFile(_Image_path), new Size(100, 100));
-
-                            Stream personPhotoStream = ToStream(resizebmp, ImageFormat.Jpeg);
-                            c.Photos["UserTile"] = new Photo(personPhotoStream, ".jpeg");
+                            using (Image sourceImage = Image.FromFile(_Image_path))
+                            using (Bitmap resizebmp = new Bitmap(sourceImage, new Size(100, 100)))
+                            {
+                                Stream personPhotoStream = ToStream(resizebmp, ImageFormat.Jpeg);
+                                c.Photos["UserTile"] = new Photo(personPhotoStream, ".jpeg");
+                            }
                         }
                         catch
                         {
@@ -326,8 +329,8 @@ namespace Vcard
         }
 
         /// <summary>
-        /// Keeps only characters allowed in XML 1.0 text: tab, LF, CR, 0x20-0xD7FF and
-        /// 0xE000-0xFFFD. Null or empty input gives an empty string.
+        /// Keeps only characters allowed in XML 1.0 text: tab, LF, CR, 0x20-0xD7FF, 0xE000-0xFFFD
+        /// and surrogate pairs. Null or empty input gives an empty string.
         /// </summary>
         public static string stripNonValidXMLCharacters(string textIn)
         {
@@ -340,8 +343,9 @@ namespace Vcard
                     char current = textIn[i];
                     // A char is a single UTF-16 unit, so it can never fall in 0x10000-0x10FFFF.
                     // Surrogate halves (0xD800-0xDFFF) match no range, so characters outside the
-                    // Basic Multilingual Plane are removed.
+                    // Basic Multilingual Plane are kept as whole surrogate pairs; a lone half is removed.
                     if ((current == 0x9 || current == 0xA || current == 0xD) || ((current >= 0x20) && (current <= 0xD7FF)) || ((current >= 0xE000) && (current <= 0xFFFD)) || ((current >= 0x10000) && (current <= 0x10FFFF))) textOut.Append(current);
+                    else if (char.IsSurrogatePair(textIn, i)) textOut.Append(textIn, i++, 2);
                 }
 
                 return textOut.ToString();

@@ -35,6 +35,7 @@ namespace Vcard.Tests
             string xml = Row.Xml(false, Row.Full(), false, "").ToString();
             XmlDocument doc = Load(xml);
 
+            Assert.Equal("Ann SmitDEMO", Node(doc, "//c:Name/c:FormattedName").InnerText);
             Assert.Equal("SmitDEMO", Node(doc, "//c:Name/c:FamilyName").InnerText);
             Assert.Contains("<c:Company>A&amp;B</c:Company>", xml);
             Assert.Equal("A&B", Node(doc, "//c:Position/c:Company").InnerText);
@@ -48,7 +49,7 @@ namespace Vcard.Tests
         [Fact]
         public void Photo_is_embedded_linked_or_left_out()
         {
-            string path = Path.GetTempFileName();
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "&.jpg");
             byte[] bytes = { 0xFF, 0xD8, 0x00, 0x3C, 0x26, 0xFF, 0xD9 };
             File.WriteAllBytes(path, bytes);
             try
@@ -98,16 +99,16 @@ namespace Vcard.Tests
         }
 
         [Fact]
-        public void Control_characters_and_characters_beyond_the_basic_plane_are_stripped()
+        public void Control_characters_are_stripped_and_characters_beyond_the_basic_plane_kept()
         {
             string cell = "a\u0001\tb\U0001F600c";
-            Assert.Equal("a\tbc", Add_Window_Contact_Normal_Mode.stripNonValidXMLCharacters(cell));
-            Assert.Equal("a\tbc", Add_Windows_Contact.stripNonValidXMLCharacters(cell));
+            Assert.Equal("a\tb\U0001F600c", Add_Window_Contact_Normal_Mode.stripNonValidXMLCharacters(cell));
+            Assert.Equal("a\tb\U0001F600c", Add_Windows_Contact.stripNonValidXMLCharacters(cell));
         }
 
         [Theory]
         [InlineData("gentleman", "Male")]
-        [InlineData("Ladis", "Female")]
+        [InlineData("Lady", "Female")]
         [InlineData(" M", "Unspecified")]
         public void Gender_words_map_to_three_values(string cell, string gender)
         {

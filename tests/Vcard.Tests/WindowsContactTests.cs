@@ -35,6 +35,7 @@ namespace Vcard.Tests
                 File.Delete(path);
             }
 
+            Assert.Equal("Ann SmitDEMO", c.Names["Personal"].FormattedName);
             Assert.Equal("SmitDEMO", c.Names["Personal"].FamilyName);
             Assert.Equal("ann@DEMO", c.EmailAddresses["Preferred"].Address);
             Assert.Equal("SpriDEMO ld", c.Addresses["Personal"].Locality);
@@ -94,10 +95,12 @@ namespace Vcard.Tests
         }
 
         [Fact]
-        public void Image_used_as_url_links_the_relative_path()
+        public void Image_used_as_url_links_the_relative_or_absolute_path()
         {
             Contact c = Row.Contact(false, Row.Full(), true, "photos/ann.jpg");
             Assert.Equal(new Uri("photos/ann.jpg", UriKind.Relative), c.Photos["UserTile"].Url);
+            c = Row.Contact(false, Row.Full(), true, "http://example.com/ann.jpg");
+            Assert.Equal(new Uri("http://example.com/ann.jpg"), c.Photos["UserTile"].Url);
         }
     }
 }
