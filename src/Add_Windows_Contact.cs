@@ -318,10 +318,10 @@ namespace Vcard
         /// <summary>
         /// Encodes the image into a new MemoryStream that the caller owns.
         /// </summary>
-        public static Stream ToStream(Image image, ImageFormat formaw)
+        public static Stream ToStream(Image image, ImageFormat format)
         {
             MemoryStream ms = new MemoryStream();
-            image.Save(ms, formaw);
+            image.Save(ms, format);
             // Rewinds the stream so the reader starts at the first encoded byte, not at the end
             // left by Save.
             ms.Position = 0;
