@@ -656,7 +656,6 @@ namespace Vcard
             {
                 // DT is a shared static field that this method and Get_Creation_Date both
                 // overwrite, so calls from more than one thread at once could mix their values.
-                DT = DateTime.Now;
                 if (Run_with_DLL_OfficeNotInstaled)
                 {
                     DT = DateTime.ParseExact(_date, "M/d/yyyy hh:mm:ss tt", null);
@@ -668,8 +667,7 @@ namespace Vcard
 
                 // "HH" gives a 24-hour clock, so 1:30 PM becomes "13:30:00" even though the input
                 // pattern uses a 12-hour clock.
-                _date = DT.ToString("yyyy-MM-dd") + "T" + DT.ToString("HH:mm:ss") + "Z";
-                return _date;
+                return DT.ToString("yyyy-MM-dd") + "T" + DT.ToString("HH:mm:ss") + "Z";
             }
             catch (Exception Ex)
             {

@@ -222,9 +222,8 @@ namespace Vcard
                 {
                     try
                     {
-                        // This initial value is never stored: if parsing throws, the catch skips
-                        // the assignment and no birthday is set.
-                        DateTime _Bday = DateTime.Now;
+                        // If parsing throws, the catch skips the assignment and no birthday is set.
+                        DateTime _Bday;
                         // This flag selects the expected date text. In the flagged mode the cell
                         // is expected to carry a 12-hour time part, for example "3/7/1980 12:00:00
                         // AM". Otherwise only "3/7/1980" parses. Either way, a mismatch leaves the
@@ -251,7 +250,7 @@ namespace Vcard
                 {
                     try
                     {
-                        DateTime _Anneverary = DateTime.Now;
+                        DateTime _Anneverary;
                         if (Run_with_DLL_OfficeNotInstaled)
                         {
                             _Anneverary = DateTime.ParseExact(_Anneverary_Date, "M/d/yyyy hh:mm:ss tt", null);
